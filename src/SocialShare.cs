@@ -7,6 +7,11 @@ using UnityEngine;
 public class SocialShare : MonoBehaviour
 {
     /// <summary>
+    /// The text that the share buttons post.
+    /// </summary>
+    public string textToShare;
+
+    /// <summary>
     /// Both Facebook and Twitter results go to the same handler, which only logs the success flag.
     /// </summary>
     void Awake()
@@ -40,12 +45,12 @@ public class SocialShare : MonoBehaviour
 
     public void BtnPostToFacebook()
     {
-
+        IOSSocialManager.instance.FacebookPost(textToShare);
     }
 
     public void BtnPostToTwitter()
     {
-
+        IOSSocialManager.instance.TwitterPost(textToShare);
     }
 
     /// <summary>

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Gui.MinigamesGui
+{
+    /// <summary>
+    /// The writing board's GUI.
+    /// </summary>
+    public class WritingBoardGui : MonoBehaviour
+    {
+    }
+}
