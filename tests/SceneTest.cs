@@ -18,6 +18,11 @@ public abstract class SceneTest : IDisposable
     protected SceneTest()
     {
         Console.SetOut(_output);
+        NewScene();
+    }
+
+    protected static void NewScene()
+    {
         // The listener's retained flag is static: the process's earlier scenes must not count.
         typeof(TwitterSNSListener).GetField("_instanceFound", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         ExampleScene.Build();

@@ -41,7 +41,7 @@ public class SocialTests : SceneTest
         asset.twitterApiKeyAndroid = "";
         try
         {
-            ExampleScene.Build();
+            NewScene();
             var results = new List<bool>();
             SocialShare.PostToTwitter("https://example.org/letters", "I traced an L", results.Add);
             Assert.Equal(new[] { false }, results);
