@@ -14,7 +14,7 @@ public class SocialShare : MonoBehaviour
     /// <summary>
     /// Both Facebook and Twitter results go to the same handler, which only logs the success flag.
     /// </summary>
-    void Awake()
+    void OnEnable()
         {
             IOSSocialManager.instance.OnFacebookPostResult += PostingResult;
             IOSSocialManager.instance.OnTwitterPostResult += PostingResult;

@@ -82,7 +82,10 @@ public class SocialTests : SceneTest
     [Fact]
     public void TheShareButtonsPostTheSocialText()
     {
-        Assert.Contains("Warning: Result of posting: True", Run("click Social BtnPostToTwitter"));
+        var social = GameObject.Find("Social");
+        social.SetActive(false);
+        social.SetActive(true);
+        Assert.Equal(1, Count(Run("click Social BtnPostToTwitter"), "Warning: Result of posting: True"));
         Find<SocialShare>("Social").textToShare = "";
         Assert.Contains("Warning: Result of posting: False", Run("click Social BtnPostToFacebook"));
     }

@@ -66,6 +66,24 @@ public class WritingTests : SceneTest
     }
 
     [Fact]
+    public void DriftingSlowlyOffTheLastPointFinishesThePart()
+    {
+        var printed = Run("wait 0.1", "down 0 4", "move 0 3", "move 0 2", "move 0 1", "move 0 0.35", "move 0 0.354", "move 0 0.358");
+        Assert.DoesNotContain("part succeeded", printed);
+        Assert.Contains("part succeeded", Run("move 0 0.362"));
+    }
+
+    [Fact]
+    public void SetLinesAlphaFadesTheDrawnLinesAndDots()
+    {
+        Run(Part1);
+        Find<WritingHandler>("Writing handler").SetLinesAlpha(0.5f);
+        var line = GameObject.Find("Line(Clone)");
+        Assert.Equal(0.5f, line.GetComponent<LineRenderer>().sharedMaterial.color.a);
+        Assert.Equal(0.5f, line.transform.GetChild(0).GetComponent<Renderer>().sharedMaterial.color.a);
+    }
+
+    [Fact]
     public void StartWritingWithoutASymbolThrows()
     {
         var handler = Find<WritingHandler>("Writing handler");

@@ -103,7 +103,43 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public Material material;
+        [SerializeField]
+        private Material _sharedMaterial;
+        private bool _ownsMaterial;
+
+        public Material sharedMaterial
+        {
+            get
+            {
+                return _sharedMaterial;
+            }
+            set
+            {
+                _sharedMaterial = value;
+                _ownsMaterial = false;
+            }
+        }
+
+        /// <summary>
+        /// As in Unity, the first read after a material is set makes this renderer its own copy.
+        /// </summary>
+        public Material material
+        {
+            get
+            {
+                if (!_ownsMaterial && _sharedMaterial != null)
+                {
+                    _sharedMaterial = new Material { name = _sharedMaterial.name + " (Instance)", color = _sharedMaterial.color };
+                    _ownsMaterial = true;
+                }
+                return _sharedMaterial;
+            }
+            set
+            {
+                sharedMaterial = value;
+            }
+        }
+
         public string sortingLayerName = "Default";
         public int sortingOrder;
     }

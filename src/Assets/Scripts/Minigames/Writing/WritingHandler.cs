@@ -476,7 +476,7 @@ namespace Assets.Scripts.Minigames.Writing
                             _previousTracingPointIndex = index;
                         }
 
-                        if (CheckIfCurrentPartDone())
+                        if (!_finishCurrentPartWhenTriggerOut && CheckIfCurrentPartDone())
                         {
                             //to start with setting current tracing point as last
                             _currLastTracingPointPos = tracingPoint.transform.position;
@@ -719,8 +719,8 @@ namespace Assets.Scripts.Minigames.Writing
 
             circle.transform.SetParent(parent);
             circle.transform.localScale = new Vector3(_lineWidth, _lineWidth);
-            circle.GetComponent<Renderer>().material = _writingMaterial;
-            circle.GetComponent<Renderer>().material.color = _writingColor;
+            circle.GetComponent<Renderer>().sharedMaterial = _writingMaterial;
+            circle.GetComponent<Renderer>().sharedMaterial.color = _writingColor;
             circle.transform.position = position;
         }
 
@@ -730,8 +730,8 @@ namespace Assets.Scripts.Minigames.Writing
             var line = go.GetComponent<LineRenderer>();
 
             line.SetWidth(_lineWidth, _lineWidth);
-            line.material = _writingMaterial;
-            line.material.color = _writingColor;
+            line.sharedMaterial = _writingMaterial;
+            line.sharedMaterial.color = _writingColor;
 
             return go;
         }
