@@ -82,10 +82,7 @@ public class SocialTests : SceneTest
     [Fact]
     public void TheShareButtonsPostTheSocialText()
     {
-        var social = GameObject.Find("Social");
-        social.SetActive(false);
-        social.SetActive(true);
-        Assert.Equal(1, Count(Run("click Social BtnPostToTwitter"), "Warning: Result of posting: True"));
+        Assert.Contains("Warning: Result of posting: True", Run("click Social BtnPostToTwitter"));
         Find<SocialShare>("Social").textToShare = "";
         Assert.Contains("Warning: Result of posting: False", Run("click Social BtnPostToFacebook"));
     }

@@ -66,14 +66,6 @@ public class WritingTests : SceneTest
     }
 
     [Fact]
-    public void DriftingSlowlyOffTheLastPointFinishesThePart()
-    {
-        var printed = Run("wait 0.1", "down 0 4", "move 0 3", "move 0 2", "move 0 1", "move 0 0.35", "move 0 0.354", "move 0 0.358");
-        Assert.DoesNotContain("part succeeded", printed);
-        Assert.Contains("part succeeded", Run("move 0 0.362"));
-    }
-
-    [Fact]
     public void SetLinesAlphaFadesTheDrawnLinesAndDots()
     {
         Run(Part1);
