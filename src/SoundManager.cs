@@ -180,7 +180,7 @@ public class SoundManager : MonoBehaviour
     {
         // minigameId is 1-based into listlockedLevelInfo, e.g. id 3 reads entry 2. The intro plays
         // only for UNLOCKED or DEMO_FB_TWITTER_SYMBOLS levels.
-        if ((int)GameData.Instance.listlockedLevelInfo[minigameId - 1] == (int)GameData.TYPE_LEVEL.UNLOCKED || GameData.Instance.listlockedLevelInfo[minigameId - 1] == GameData.TYPE_LEVEL.DEMO_FB_TWITTER_SYMBOLS)
+        if (GameData.Instance.listlockedLevelInfo[minigameId - 1] == GameData.TYPE_LEVEL.UNLOCKED || GameData.Instance.listlockedLevelInfo[minigameId - 1] == GameData.TYPE_LEVEL.DEMO_FB_TWITTER_SYMBOLS)
         {
             string sound = string.Empty;
             switch (minigameId)
