@@ -84,7 +84,7 @@ public class SoundManager : MonoBehaviour
 	private static IEnumerator PlayBeforeStartStep2C(MonoBehaviour caller, int countErrors, params string[] list)
 	{
         // The voice bus is stopped even when the early exit below then plays nothing.
-        string id = getTaksDoneSound(countErrors);
+        string id = getTaskDoneSound(countErrors);
         StopEverythingVoice();
         MinigameBController minigameB = caller.GetComponent<MinigameBController>();
         if (minigameB.FirstOutAreaSymbol)
@@ -143,7 +143,7 @@ public class SoundManager : MonoBehaviour
 
     public static void PlayOnTaskDone(int countErrors)
     {
-        string id = getTaksDoneSound(countErrors);
+        string id = getTaskDoneSound(countErrors);
         StopEverythingVoice();
         PlaySound(id);
 
@@ -443,7 +443,7 @@ public class SoundManager : MonoBehaviour
         MasterAudio.PlaySound(id);
     }
 
-    private static string getTaksDoneSound(int countErrors)
+    private static string getTaskDoneSound(int countErrors)
     {
         string sound = string.Empty;
         // 0 or 1 errors pick from five lines, 2 from three, and more than 2 from two. A negative
