@@ -450,23 +450,23 @@ public class SoundManager : MonoBehaviour
         // count returns an empty string.
         if (countErrors == 0)
         {
-            string[] n = { "cg_2", "cg_5", "cg_4", "cg_7", "cg_3" };
-            sound = n[Random.Range(0, n.Length)];
+            string[] sounds = { "cg_2", "cg_5", "cg_4", "cg_7", "cg_3" };
+            sound = sounds[Random.Range(0, sounds.Length)];
         }
         else if (countErrors == 1)
         {
-            string[] n = { "cg_6", "cg_4", "cg_3", "cg_5", "cg_1" };
-            sound = n[Random.Range(0, n.Length)];
+            string[] sounds = { "cg_6", "cg_4", "cg_3", "cg_5", "cg_1" };
+            sound = sounds[Random.Range(0, sounds.Length)];
         }
         else if (countErrors == 2)
         {
-            string[] n = { "cg_5", "cg_1", "cg_3" };
-            sound = n[Random.Range(0, n.Length)];
+            string[] sounds = { "cg_5", "cg_1", "cg_3" };
+            sound = sounds[Random.Range(0, sounds.Length)];
         }
         else if (countErrors > 2)
         {
-            string[] n = { "cg_3", "cg_4" };
-            sound = n[Random.Range(0, n.Length)];
+            string[] sounds = { "cg_3", "cg_4" };
+            sound = sounds[Random.Range(0, sounds.Length)];
         }
 
         return sound;
