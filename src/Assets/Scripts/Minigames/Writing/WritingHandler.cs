@@ -392,9 +392,9 @@ namespace Assets.Scripts.Minigames.Writing
                     //go out area
                     else if (touchedObject.tag != "TracingPoint" && isLetterGame)
                     {
-                        var dist2 = Mathf.Abs(Vector2.Distance(touchPos, _currentSymbol.GetCurrentTracingPart().StartMark.transform.position));
+                        var distToStartMark = Mathf.Abs(Vector2.Distance(touchPos, _currentSymbol.GetCurrentTracingPart().StartMark.transform.position));
 
-                        if (dist2 >= traceLetterLength)
+                        if (distToStartMark >= traceLetterLength)
                         {
                             needToSayError = true;
                         }
