@@ -203,8 +203,8 @@ namespace Assets.Scripts.Minigames.WritingBoard
             while (currTime < endTime)
             {
                 currTime += Time.deltaTime;
-                float normaleTime = currTime / endTime;
-                _currentSymbol.SetAlpha(1 - normaleTime);
+                float normalizedTime = currTime / endTime;
+                _currentSymbol.SetAlpha(1 - normalizedTime);
                 yield return new WaitForEndOfFrame();
             }
 
